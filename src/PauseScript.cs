@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// No members, so attaching it adds no behaviour.
+/// </summary>
+public class PauseScript : MonoBehaviour
+{
+}

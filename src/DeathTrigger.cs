@@ -561,9 +561,7 @@ public class DeathTrigger : MonoBehaviour
 		tmGPTimer.text = ""+_freetimepowertime;
 		_freetimepowertime--;
 		yield return new WaitForSeconds(1);        
-		// Uses <= rather than <, so this power lasts one tick longer than the other two: 11 ticks
-		// from 10.
-		if (0 <= _freetimepowertime && !hasLost)
+		if (0 < _freetimepowertime && !hasLost)
 		{
 			StartCoroutine("FreeTimeCountDown");   
 		}

@@ -51,6 +51,7 @@ public class Menu : MonoBehaviour
 
         // Statics outlive scene loads, so the power flags are cleared each time the menu wakes.
         DeathTrigger.ispowershow1 = DeathTrigger.ispowershow2 = DeathTrigger.ispowershow3 = false;
+        DeathTrigger.isfreez = DeathTrigger.isfreetime = DeathTrigger.issquareonly = false;
         objStore = GameObject.Find("_scriptstore").GetComponent<Store>();
 
     }

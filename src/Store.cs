@@ -162,6 +162,7 @@ public class Store : MonoBehaviour
 			}else if(Menu.level==Menu.Level.gameplay)
 			{
 				popupGamecontinue.SetActive(true);
+				goTotalCoins.SetActive(true);
 			}
 		}else if(goName.Equals("btnStoreMessageDone")){
 			// Done returns to whichever screen opened the store; during gameplay the coin total is

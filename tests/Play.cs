@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using UnityEngine;
+using VoxelBusters.NativePlugins;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the example's scenes as a new program would: a new prefs file, online, time scale 1,
+/// and the statics a new program has; then runs the player's commands and returns what they print.
+/// </summary>
+static class Play
+{
+    static bool registered;
+
+    public static void Start(string scene = "game")
+    {
+        if (!registered)
+            Scenes.Register();
+        registered = true;
+        Environment.SetEnvironmentVariable("PLAYERPREFS", Path.GetTempFileName());
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Time.timeScale = 1;
+        DeathTrigger.ispause = MouseManager.istouch = NPBinding.Billing.Paid = false;
+        CommonFunctions.AdTurn = CommonFunctions.delayCount = 0;
+        Engine.Load(scene);
+    }
+
+    public static string Run(params string[] commands)
+    {
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            foreach (string command in commands)
+                Commands.Run(command);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
+    public static GameObject Find(string name) => Engine.Objects.Find(go => go.name == name);
+    public static string Text(string name) => Find(name).GetComponent<TextMesh>().text;
+    public static bool Showing(string name) => Find(name).activeInHierarchy;
+    public static T Get<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
+
+    // From the menu into play, with the fade done.
+    public static void Gameplay() => Run("tap btnplay", "wait 1.2");
+}

@@ -5,12 +5,12 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The player's typed commands. Pieces are numbered 1, 2, … in launch order; a number stays
-/// with its piece.
+/// The player's typed commands. Pieces are numbered 1, 2, … in launch order from the scene's
+/// start; a number stays with its piece.
 /// </summary>
 public static class Commands
 {
-    static readonly List<GameObject> pieces = new List<GameObject>();
+    public static readonly List<GameObject> pieces = new List<GameObject>();
 
     public static GameObject Piece(int number)
     {

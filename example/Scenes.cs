@@ -69,6 +69,7 @@ public static class Scenes
 
     static void BuildGame()
     {
+        Commands.pieces.Clear();
         GameObject cam = MainCamera(2.5f);
         cam.AddComponent<CameraMover>().targetY = 2.5f;
         Obj("goBg").AddComponent<SpriteRenderer>();

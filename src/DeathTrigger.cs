@@ -81,6 +81,7 @@ public class DeathTrigger : MonoBehaviour
         if (FindObjectOfType<ScoreManager>().score > 0)
         {
             FindObjectOfType<ScoreManager>().score--;            
+            tmGPScore.text = FindObjectOfType<ScoreManager>().score.ToString();
         }
         // Only the first hit opens the continue popup; later hits until a continue or restart only
         // lose points and get destroyed.

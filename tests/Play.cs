@@ -24,6 +24,7 @@ static class Play
         Time.timeScale = 1;
         DeathTrigger.ispause = MouseManager.istouch = NPBinding.Billing.Paid = false;
         CommonFunctions.AdTurn = CommonFunctions.delayCount = 0;
+        NPBinding.GameServices = new GameServices();
         Engine.Load(scene);
     }
 
@@ -51,4 +52,13 @@ static class Play
 
     // From the menu into play, with the fade done.
     public static void Gameplay() => Run("tap btnplay", "wait 1.2");
+}
+
+static class Pieces
+{
+    public static GameObject Get(int number) => Commands.Piece(number);
+    public static int Coins => Engine.Objects.FindAll(go => go.GetComponent<CoinsHandler>() != null && go.activeInHierarchy).Count;
+
+    // Play until piece N is out, then lose it in the death zone and let the fade end.
+    public static void Lose(int number) => Play.Run("enter " + number + " deathzone", "wait 1.1");
 }

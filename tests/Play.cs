@@ -28,15 +28,14 @@ static class Play
         Engine.Load(scene);
     }
 
-    public static string Run(params string[] commands)
+    public static string Output(Action action)
     {
         TextWriter console = Console.Out;
         StringWriter output = new StringWriter();
         Console.SetOut(output);
         try
         {
-            foreach (string command in commands)
-                Commands.Run(command);
+            action();
         }
         finally
         {
@@ -44,6 +43,8 @@ static class Play
         }
         return output.ToString();
     }
+
+    public static string Run(params string[] commands) => Output(() => Array.ForEach(commands, Commands.Run));
 
     public static GameObject Find(string name) => Engine.Objects.Find(go => go.name == name);
     public static string Text(string name) => Find(name).GetComponent<TextMesh>().text;

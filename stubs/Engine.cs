@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public class Routine
+        internal class Routine
         {
             public string name;
             public IEnumerator body;
@@ -96,7 +96,7 @@ namespace UnityEngine
 
         public static void Wait(float seconds)
         {
-            for (int i = 0; i < Math.Round(seconds / 0.02f); i++)
+            for (long frames = (long)Math.Round(seconds / 0.02f); frames > 0; frames--)
                 Frame();
         }
 

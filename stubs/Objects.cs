@@ -37,8 +37,6 @@ namespace UnityEngine
                     copy.Attach(c.Copy());
             return copy;
         }
-
-        public override string ToString() => name;
     }
 
     public class GameObject : Object

@@ -122,7 +122,7 @@ public class PlayTests
         PlayerPrefs.SetInt("totalcoins", 5);
         Play.Run("wait 1");
         CoinsManager coins = Play.Get<CoinsManager>();
-        Play.Run("enter 1 " + coins.tr.GetValue(0));
+        Play.Run("enter 1 " + System.Array.Find(coins.tr, coin => coin.gameObject.activeInHierarchy).name);
         Assert.Equal(7, Pieces.Coins);
         Play.Run("drag 0 -4 0 0");
         foreach (Transform coin in coins.tr)

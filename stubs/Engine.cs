@@ -36,7 +36,6 @@ namespace UnityEngine
             builders.Add(build);
         }
 
-        internal static int SceneIndex(string name) => scenes.IndexOf(name);
         internal static string SceneName(int index) => scenes[index];
 
         // A prefab is an object outside the scene: never updated, never found.
@@ -54,7 +53,7 @@ namespace UnityEngine
                 go.destroyed = true;
             Objects.Clear();
             destroys.Clear();
-            level = SceneIndex(name);
+            level = scenes.IndexOf(name);
             levelName = name;
             loading = true;
             try { builders[level](); }

@@ -184,12 +184,12 @@ namespace UnityEngine
             {
                 if (go.destroyed)
                     return;
-                if (go.activeInHierarchy)
-                    Activated(go, false);
                 List<GameObject> tree = new List<GameObject>();
                 go.transform.Collect(tree);
                 foreach (GameObject gone in tree)
                 {
+                    if (gone.activeInHierarchy)
+                        Activated(gone, false);
                     gone.destroyed = true;
                     Objects.Remove(gone);
                 }

@@ -186,10 +186,10 @@ namespace UnityEngine
                     return;
                 List<GameObject> tree = new List<GameObject>();
                 go.transform.Collect(tree);
+                foreach (GameObject gone in tree.FindAll(g => g.activeInHierarchy))
+                    Activated(gone, false);
                 foreach (GameObject gone in tree)
                 {
-                    if (gone.activeInHierarchy)
-                        Activated(gone, false);
                     gone.destroyed = true;
                     Objects.Remove(gone);
                 }

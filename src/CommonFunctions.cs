@@ -49,8 +49,12 @@ public class CommonFunctions : MonoBehaviour {
     public static void LoadFullScreenAd()
     {
         Debug.Log("Load Full Screen ADS");
-        // Each call builds a new interstitial and drops the previous one, so a loaded but unshown
-        // ad is replaced.
+        // Each call builds a new interstitial and destroys the previous one, so a loaded but
+        // unshown ad is replaced.
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
         interstitial = new InterstitialAd(AdMobInterstitialId);
 
         interstitial.OnAdLoaded += HandleOnAdLoaded;
@@ -68,7 +72,12 @@ public class CommonFunctions : MonoBehaviour {
     public static void LoadBannerAd()
     {
         Debug.Log("Banner ADS");
-        // A new banner is created on every call, and ShowBannerAd only shows the latest one.
+        // A new banner is created on every call and the previous one destroyed, so ShowBannerAd
+        // only shows the latest one.
+        if (bannerView != null)
+        {
+            bannerView.Destroy();
+        }
         bannerView = new BannerView(AdMobId, AdSize.Banner, AdPosition.Bottom);
 
         bannerView.OnAdLoaded += HandleOnAdLoaded;

@@ -1,6 +1,6 @@
 // Stand-in for the AdMob SDK (GoogleMobileAds.Api): loading needs the device online and raises
 // OnAdLoaded, or OnAdFailedToLoad offline; showing a loaded ad prints a line and raises
-// OnAdOpening and OnAdClosed.
+// OnAdOpening and OnAdClosed; a destroyed ad shows nothing.
 using System;
 using UnityEngine;
 
@@ -50,6 +50,8 @@ namespace GoogleMobileAds.Api
         }
 
         public bool IsLoaded() => loaded;
+
+        public void Destroy() => loaded = false;
 
         public void Show()
         {

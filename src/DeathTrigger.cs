@@ -345,8 +345,7 @@ public class DeathTrigger : MonoBehaviour
 
 	int GetCoins()
 	{
-		int coins = PlayerPrefs.GetInt("totalcoins");
-		return coins;
+		return PlayerPrefs.GetInt("totalcoins");
 	}
 
 	void OpenStore()
@@ -447,9 +446,9 @@ public class DeathTrigger : MonoBehaviour
 		
 		
 		GameObject[] objects = GameObject.FindGameObjectsWithTag("taggrabbed");
-		foreach (GameObject sun in objects)
+		foreach (GameObject piece in objects)
 		{
-			Destroy(sun.GetComponent<Rigidbody2D>());
+			Destroy(piece.GetComponent<Rigidbody2D>());
 		}
 		
 		Debug.Log(FindObjectOfType<CameraMover>().targetY+" : Y");
@@ -509,9 +508,9 @@ public class DeathTrigger : MonoBehaviour
 
 		Debug.Log(objects.Length);
 
-		foreach (GameObject sun in objects)
+		foreach (GameObject piece in objects)
 		{
-			Destroy(sun);
+			Destroy(piece);
 		}
 
 		FadeOut();

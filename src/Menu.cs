@@ -97,8 +97,6 @@ public class Menu : MonoBehaviour
     //view delegate for touchDown
     public void processButtonsDown(ObserverTouch source)
     {
-        string name = source.TouchCollider.name;
-
         // Hiding the renderer is the pressed look; processButtonsUp shows it again.
         source.TouchCollider.GetComponent<Renderer>().enabled = false;
         aubtnclick.Play();

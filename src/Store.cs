@@ -131,7 +131,6 @@ public class Store : MonoBehaviour
 	#endregion
 	public void processButtonsDown(ObserverTouch source)
 	{
-		string goName = source.TouchCollider.name;
 	}
 	
 	/// <summary>
